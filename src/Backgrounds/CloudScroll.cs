@@ -20,5 +20,13 @@ namespace Backgrounds
             sr = GetComponent<SpriteRenderer>();
             mpb = new MaterialPropertyBlock();
         }
+
+        private void Update()
+        {
+            offset += speed * Time.deltaTime;
+            sr.GetPropertyBlock(mpb);
+            mpb.SetVector(Offset, offset);
+            sr.SetPropertyBlock(mpb);
+        }
     }
 }

@@ -28,6 +28,7 @@ namespace Enemy
         private GridManager gridManager;
         private SpawnManager spawnManager;
         private MoveManager moveManager;
+        private GameManager gameManager;
         
         private static readonly Vector2Int[] NeighbourOffsets =
         {
@@ -42,7 +43,7 @@ namespace Enemy
         };
         
         /// <summary>
-        /// ChooseAction and Spawn use these cached fields, so they must not run before Start.
+        /// ChooseAction, Spawn and Move use these cached fields, so they must not run before Start.
         /// </summary>
         private void Start()
         {
@@ -53,6 +54,7 @@ namespace Enemy
             gridManager = GridManager.Instance;
             spawnManager = SpawnManager.Instance;
             moveManager = MoveManager.Instance;
+            gameManager = GameManager.Instance;
         }
 
         /// <summary>
@@ -83,7 +85,7 @@ namespace Enemy
         
         /// <summary>
         /// Tries random start cells until one accepts a spawn. Picks are with replacement, so a
-        /// cell can be tried twice. After 101 rerolls it returns without spawning anything.
+        /// cell can be tried twice. After 101 rerolls the stage goes on with no spawn.
         /// </summary>
         public void Spawn()
         {
@@ -99,11 +101,71 @@ namespace Enemy
                 if (counter > 100)
                 {
                     // Enough
+                    gameManager.NextStage();
                     return;
                 }
             }
             
             spawnManager.SpawnTroops(stats, pos);
+        }
+
+        /// <summary>
+        /// Moves one stack one step along the shortest path toward the nearest enemy stack;
+        /// CanMove and Move go on to the next stage. With no step the stage goes on at once.
+        /// </summary>
+        public void Move()
+        {
+            var stats = characterManager.GetStatsByPlayerId(PlayerId);
+            if (FindStep(out var from, out var to) && moveManager.CanMove(from, to, stats))
+            {
+                moveManager.Move(from, to, stats);
+                return;
+            }
+
+            gameManager.NextStage();
+        }
+
+        /// <summary>
+        /// Searches from every own stack at once, through cells HasPath lets the bot enter, to a
+        /// cell beside an enemy stack (whose own cell can't be entered), and gives the first step
+        /// of that path: none when there is no path or the nearest stack already stands beside one.
+        /// </summary>
+        private bool FindStep(out Vector2Int from, out Vector2Int to)
+        {
+            var heap = new MinHeap();
+            var cost = new Dictionary<Vector2Int, int>();
+            var previous = new Dictionary<Vector2Int, Vector2Int>();
+            foreach (var cell in gridManager.GetGridCells())
+            {
+                if (cell.Data.PlayerId != PlayerId) continue;
+                cost[cell.gridPos] = 0;
+                heap.Enqueue(cell.gridPos, 0);
+            }
+
+            from = to = default;
+            while (heap.Count > 0)
+            {
+                to = heap.Dequeue();
+                foreach (var offset in NeighbourOffsets)
+                {
+                    var next = to + offset;
+                    var owner = gridManager.GetLocation(next)?.PlayerId ?? -1;
+                    if (owner != -1 && owner != PlayerId)
+                    {
+                        if (cost[to] == 0) return false;
+                        while (cost[previous[to]] > 0) to = previous[to];
+                        from = previous[to];
+                        return true;
+                    }
+
+                    if (cost.ContainsKey(next) || !gridManager.HasPath(next, PlayerId)) continue;
+                    cost[next] = cost[to] + 1;
+                    previous[next] = to;
+                    heap.Enqueue(next, cost[next]);
+                }
+            }
+
+            return false;
         }
     }
 }

@@ -6,6 +6,7 @@ using Map.Locations.Data;
 using Map.Locations.Grid;
 using Map.Locations.Grid.Locations.Grid;
 using UnityEngine;
+using UnityEngine.InputSystem;
 using Utils;
 using View.Arrow;
 
@@ -189,6 +190,72 @@ namespace GameLoop
             turnTooltip.ShowMove();
 
             highlightManager.HighlightAnyTroops();
+        }
+
+        /// <summary>
+        /// An armed kill or barrier takes the click. Else, while moving is on, the first click
+        /// picks a stack (the current player's, or any one when moving by action) and the second
+        /// moves it; a target CanMove refuses changes nothing.
+        /// </summary>
+        public void PositionClicked(Vector2Int pos)
+        {
+            if (killCount != 0)
+            {
+                KillByAction(pos);
+                return;
+            }
+
+            if (BarrierType != BarrierType.None)
+            {
+                MoveByBarrier(pos);
+                return;
+            }
+
+            if (!MoveEnabled && !isMovingByAction)
+            {
+                return;
+            }
+
+            if (startPosition == Empty)
+            {
+                var playerId = gridManager.GetLocation(pos).PlayerId;
+                var current = characterManager.GetCurrentStats().PlayerId;
+                if (playerId == -1 || (!isMovingByAction && playerId != current))
+                {
+                    return;
+                }
+
+                startPosition = pos;
+                highlightManager.HighlightAnyMovePosition(pos);
+                return;
+            }
+
+            // The stack moves for its owner, who may be the other player when moving by action.
+            var owner = gridManager.GetLocation(startPosition).PlayerId;
+            var stats = characterManager.GetStatsByPlayerId(owner);
+            if (!CanMove(startPosition, pos, stats))
+            {
+                return;
+            }
+
+            Move(startPosition, pos, stats);
+            MoveEnabled = false;
+            isMovingByAction = false;
+            Clear();
+        }
+
+        /// <summary>
+        /// While a stack is picked, the arrow runs from it to the pointer.
+        /// </summary>
+        private void Update()
+        {
+            if (startPosition == Empty)
+            {
+                return;
+            }
+
+            mousePos = mainCamera.ScreenToWorldPoint(Mouse.current.position.ReadValue());
+            arrowRenderer.Draw(gridManager.GridToWorld(startPosition), mousePos);
         }
 
         private IEnumerator NextStageWithDelay()

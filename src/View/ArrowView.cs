@@ -26,6 +26,28 @@ namespace View
         }
 
         /// <summary>
+        /// Shows the up arrow and raises it distance over duration; ResetArrowUp then puts it
+        /// back and hides it.
+        /// </summary>
+        public void EnableUp()
+        {
+            arrowUp.gameObject.SetActive(true);
+            leanTweenIdKeeper.Add(
+                LeanTween.moveLocalY(arrowUp.gameObject, upStart.y + distance, duration)
+                    .setOnComplete(ResetArrowUp)
+            );
+        }
+
+        public void EnableDown()
+        {
+            arrowDown.gameObject.SetActive(true);
+            leanTweenIdKeeper.Add(
+                LeanTween.moveLocalY(arrowDown.gameObject, downStart.y - distance, duration)
+                    .setOnComplete(ResetArrowDown)
+            );
+        }
+
+        /// <summary>
         /// The object parameter fits a callback that passes an argument. It is ignored.
         /// </summary>
         private void ResetArrowUp(object arg)

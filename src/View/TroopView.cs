@@ -35,6 +35,19 @@ namespace View
 		}
 
 		/// <summary>
+		/// Ends any walk still running, then walks every unit toward target and moves the troop
+		/// there over duration; at the end CancelAnimation puts it back and runs onEnd.
+		/// </summary>
+		public void StartAnimation(Vector3 target, float duration, Action onEnd)
+		{
+			CancelAnimation();
+			currentAction = onEnd;
+			var direction = target - transform.position;
+			unitAnimation.ForEach((x) => { x.Walk(direction); });
+			leanTweenIdKeeper.Add(LeanTween.move(gameObject, target, duration).setOnComplete(CancelAnimation));
+		}
+
+		/// <summary>
 		/// Resets the troop to its cell origin and idles every unit. The pending action runs once
 		/// and is then cleared, so repeated calls do not invoke it twice.
 		/// </summary>

@@ -36,6 +36,25 @@ namespace Backgrounds.Parallax
             confinerMin = bounds.min;
             confinerMax = bounds.max;
         }
+
+        /// <summary>
+        /// Runs after the camera moved: each layer follows the camera's movement, taken within the
+        /// confiner, times its speedFactor.
+        /// </summary>
+        private void LateUpdate()
+        {
+            var cameraPos = camera.transform.position;
+            cameraPos.x = Mathf.Clamp(cameraPos.x, confinerMin.x, confinerMax.x);
+            cameraPos.y = Mathf.Clamp(cameraPos.y, confinerMin.y, confinerMax.y);
+
+            var delta = cameraPos - lastCameraPos;
+            foreach (var layer in layers)
+            {
+                layer.layer.position += delta * layer.speedFactor;
+            }
+
+            lastCameraPos = cameraPos;
+        }
     }
 
     /// <summary>

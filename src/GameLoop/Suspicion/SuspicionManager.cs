@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Actions;
-using Background;
 using Character;
 using UnityEngine;
 using Utils;

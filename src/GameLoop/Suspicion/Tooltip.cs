@@ -39,6 +39,22 @@ namespace GameLoop.Suspicion
             }));
         }
 
+        /// <summary>
+        /// Shows desc at the slot's position plus offset. While the start text shows, a hover is
+        /// ignored, so that text keeps its time.
+        /// </summary>
+        public void Show(string desc, Vector2 position)
+        {
+            if (startShowing)
+            {
+                return;
+            }
+
+            root.SetActive(true);
+            text.text = desc;
+            root.GetComponent<RectTransform>().anchoredPosition = position + offset;
+        }
+
         public void Hide()
         {
             root.SetActive(false);

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using Map.Locations.Grid.Board;
 using Map.Locations.Grid.Locations.Grid;
-using Map.Locations.Grid.LocationScriptableObjects;
 using NaughtyAttributes;
 using UnityEngine;
 using UnityEngine.Serialization;
@@ -43,6 +41,43 @@ namespace View.Arrow
 		{
 			float stepSize = 360f / steps;
 			return Mathf.Round(angle / stepSize) * stepSize;
+		}
+
+		/// <summary>
+		/// Lays the arc (a parabola arcHeight high) into curvePoints, stands the segments every
+		/// segmentSpacing along it, hides the rest, and turns the head at the end along the arc.
+		/// </summary>
+		public void Draw(Vector2 from, Vector2 to)
+		{
+			curvePoints.Clear();
+			for (int i = 0; i < curveResolution; i++)
+			{
+				float t = i / (curveResolution - 1f);
+				curvePoints.Add(Vector2.Lerp(from, to, t) + Vector2.up * (4f * arcHeight * t * (1f - t)));
+			}
+
+			// next: arc length of the next segment; walked: arc length up to point i - 1.
+			int used = 0;
+			float next = segmentSpacing, walked = 0f;
+			for (int i = 1; i < curvePoints.Count; i++)
+			{
+				var a = curvePoints[i - 1];
+				var b = curvePoints[i];
+				float length = Vector2.Distance(a, b);
+				for (; used < segments.Count && next <= walked + length; used++, next += segmentSpacing)
+				{
+					segments[used].position = Vector2.Lerp(a, b, (next - walked) / length);
+					segments[used].gameObject.SetActive(true);
+				}
+				walked += length;
+			}
+			for (int i = used; i < segments.Count; i++) segments[i].gameObject.SetActive(false);
+
+			var last = curvePoints[^1] - curvePoints[^2];
+			float angle = Mathf.Atan2(last.y, last.x) * Mathf.Rad2Deg;
+			head.position = to;
+			head.rotation = Quaternion.Euler(0, 0, QuantizeAngle(angle, 8) + extraRotation);
+			head.gameObject.SetActive(true);
 		}
 
 		public void Clear()

@@ -95,6 +95,8 @@ namespace Map.Locations.Grid
             private void InitGrid()
             {
                 mapBound = new RectInt(0, 0, MapSize.x, MapSize.y);
+                // A later call (LoadData) keeps the built cells instead of adding a second set.
+                if (cells.Count > 0) return;
                 BuildGrid();   
             }
 
@@ -189,6 +191,7 @@ namespace Map.Locations.Grid
             
             private void UpdateVisual(Vector2Int pos, LocationData locationCardData)
             {
+                cells[pos].View.Refresh();
             }
 
             private bool LocationExists(Vector2Int pos)

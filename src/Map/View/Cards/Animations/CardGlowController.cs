@@ -50,6 +50,22 @@ namespace Map.View.Cards.Animations
         private float defaultPulseSpeed;
 
         /// <summary>
+        /// Gives glowImage its own copy of its material and keeps the copy's values as defaults.
+        /// </summary>
+        private void Awake()
+        {
+            runtimeMaterial = new Material(glowImage.material);
+            glowImage.material = runtimeMaterial;
+
+            defaultBaseColor = runtimeMaterial.GetColor(BaseColorProp);
+            defaultBase = runtimeMaterial.GetColor(GlowBaseColorProp);
+            defaultAccent = runtimeMaterial.GetColor(GlowAccentColorProp);
+            defaultStrength = runtimeMaterial.GetFloat(GlowStrengthProp);
+            defaultShimmerSpeed = runtimeMaterial.GetFloat(ShimmerSpeedProp);
+            defaultPulseSpeed = runtimeMaterial.GetFloat(PulseSpeedProp);
+        }
+
+        /// <summary>
         /// The disabled state only lowers strength and keeps whatever glow colours were last set.
         /// </summary>
         public void SetPlayable(bool isPlayable)
