@@ -7,7 +7,6 @@ namespace UnityEngine.InputSystem
     public class KeyControl
     {
         public bool wasPressedThisFrame { get; internal set; }
-        public bool isPressed => wasPressedThisFrame;
     }
 
     // A press is a tap: down for the one frame after Press, up again the frame after.
@@ -19,10 +18,6 @@ namespace UnityEngine.InputSystem
         public static Keyboard current { get; } = new();
 
         public KeyControl enterKey => this["enter"];
-        public KeyControl escapeKey => this["escape"];
-        public KeyControl spaceKey => this["space"];
-        public KeyControl pKey => this["p"];
-        public KeyControl rKey => this["r"];
 
         // Key names: enter, escape, space, or one letter or digit.
         public KeyControl this[string keyName]

@@ -29,8 +29,6 @@ namespace UnityEngine.InputSystem
         public bool enabled { get; private set; }
         public bool triggered { get; private set; }
 
-        public bool WasPressedThisFrame() => triggered;
-
         public void Enable()
         {
             if (!enabled)

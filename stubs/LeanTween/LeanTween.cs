@@ -5,11 +5,10 @@ using UnityEngine;
 
 public enum LeanTweenType
 {
-    notUsed, linear, easeInQuad, easeOutQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic,
-    easeInSine, easeOutSine, easeInOutSine
+    notUsed, linear, easeInQuad, easeOutQuad, easeInOutQuad
 }
 
-// One tween: moves a Vector3 from its value at start (after the delay) to end; value tweens use x.
+// One tween: moves a Vector3 from its value at its first tick to end; value tweens use x.
 public class LTDescr
 {
     private static int lastId;
@@ -24,7 +23,7 @@ public class LTDescr
     internal bool paused;
     internal Action onComplete;
     private Vector3 start;
-    private float delay, passed;
+    private float passed;
     private bool started;
     private LeanTweenType ease = LeanTweenType.linear;
     private Action<float> onUpdate;
@@ -35,16 +34,8 @@ public class LTDescr
         return this;
     }
 
-    public LTDescr setEaseLinear() => setEase(LeanTweenType.linear);
-    public LTDescr setEaseInQuad() => setEase(LeanTweenType.easeInQuad);
     public LTDescr setEaseOutQuad() => setEase(LeanTweenType.easeOutQuad);
     public LTDescr setEaseInOutQuad() => setEase(LeanTweenType.easeInOutQuad);
-
-    public LTDescr setDelay(float seconds)
-    {
-        delay = seconds;
-        return this;
-    }
 
     public LTDescr setOnUpdate(Action<float> action)
     {
@@ -67,16 +58,12 @@ public class LTDescr
     {
         const float Eps = 1e-4f;
         passed += dt;
-        if (passed + Eps < delay)
-        {
-            return false;
-        }
         if (!started)
         {
             started = true;
             start = read?.Invoke() ?? default;
         }
-        var t = passed + Eps >= delay + time ? 1 : Math.Max(0, passed - delay) / time;
+        var t = passed + Eps >= time ? 1 : passed / time;
         var v = t < 1 ? start + (end - start) * Ease(t) : end;
         write?.Invoke(v);
         onUpdate?.Invoke(v.x);
@@ -88,12 +75,6 @@ public class LTDescr
         LeanTweenType.easeInQuad => t * t,
         LeanTweenType.easeOutQuad => t * (2 - t),
         LeanTweenType.easeInOutQuad => t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t),
-        LeanTweenType.easeInCubic => t * t * t,
-        LeanTweenType.easeOutCubic => 1 - (1 - t) * (1 - t) * (1 - t),
-        LeanTweenType.easeInOutCubic => t < 0.5f ? 4 * t * t * t : 1 - 4 * (1 - t) * (1 - t) * (1 - t),
-        LeanTweenType.easeInSine => 1 - MathF.Cos(t * MathF.PI / 2),
-        LeanTweenType.easeOutSine => MathF.Sin(t * MathF.PI / 2),
-        LeanTweenType.easeInOutSine => (1 - MathF.Cos(t * MathF.PI)) / 2,
         _ => t
     };
 }
@@ -118,9 +99,6 @@ public static class LeanTween
     public static LTDescr move(GameObject go, Vector3 to, float time) =>
         Add(go, time, () => go.transform.position, v => go.transform.position = v, to);
 
-    public static LTDescr moveLocal(GameObject go, Vector3 to, float time) =>
-        Add(go, time, () => go.transform.localPosition, v => go.transform.localPosition = v, to);
-
     public static LTDescr moveLocalY(GameObject go, float to, float time) =>
         Add(go, time, () => new Vector3(go.transform.localPosition.y, 0), v =>
         {
@@ -138,7 +116,6 @@ public static class LeanTween
     public static void cancel(GameObject go) => tweens.RemoveAll(d => ReferenceEquals(d.target, go));
     public static void pause(int id) => tweens.ForEach(d => d.paused |= d.id == id);
     public static void resume(int id) => tweens.ForEach(d => d.paused &= d.id != id);
-    public static bool isTweening(int id) => tweens.Exists(d => d.id == id);
     public static void reset() => tweens.Clear();
 
     // Called by the engine once a frame. Callbacks may start or cancel tweens meanwhile.

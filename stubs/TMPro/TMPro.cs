@@ -10,7 +10,6 @@ namespace TMPro
     {
         public string text;
         public TMP_FontAsset font;
-        public float fontSize = 36;
 
         public float alpha
         {

@@ -13,8 +13,6 @@ namespace UnityEngine
         public void SetTrigger(string name) => SetTrigger(StringToHash(name));
         public void SetTrigger(int id) => Debug.Log($"Animator {name}: trigger {Shader.Name(id)}");
         public void SetBool(int id, bool value) => bools[id] = value;
-        public bool GetBool(int id) => bools.GetValueOrDefault(id);
         public void SetFloat(int id, float value) => floats[id] = value;
-        public float GetFloat(int id) => floats.GetValueOrDefault(id);
     }
 }

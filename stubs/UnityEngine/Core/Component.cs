@@ -50,7 +50,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled => isEnabled && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -71,14 +70,6 @@ namespace UnityEngine
             Engine.coroutines.Add(coroutine);
             coroutine.Step();
             return coroutine;
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                routine.done = true;
-            }
         }
 
         public void StopAllCoroutines()

@@ -12,10 +12,6 @@ namespace UnityEngine
 
         public static void Log(object message, Object context) => Write(LogType.Log, message);
 
-        public static void LogWarning(object message) => Write(LogType.Warning, message);
-
-        public static void LogWarning(object message, Object context) => Write(LogType.Warning, message);
-
         public static void LogError(object message) => Write(LogType.Error, message);
 
         public static void LogError(object message, Object context) => Write(LogType.Error, message);

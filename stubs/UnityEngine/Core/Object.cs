@@ -23,8 +23,6 @@ namespace UnityEngine
             set => objectName = value;
         }
 
-        public int GetInstanceID() => id;
-
         public override string ToString() => life == Dead ? "null" : $"{name} ({GetType().FullName})";
 
         public override bool Equals(object other) => ReferenceEquals(this, other);

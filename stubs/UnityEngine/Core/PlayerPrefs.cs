@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public static class PlayerPrefs
     {
-        // Each value is stored as its type letter (f, i, s) followed by its text.
+        // Each value is stored as its type letter (f for float) followed by its text.
         internal static Dictionary<string, string> values;
 
         private static string FilePath => Path.Combine(Application.persistentDataPath, "playerprefs.json");
@@ -21,26 +21,8 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue = 0f) =>
             Get(key, 'f') is { } v ? float.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
 
-        public static int GetInt(string key, int defaultValue = 0) =>
-            Get(key, 'i') is { } v ? int.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
-
-        public static string GetString(string key, string defaultValue = "") => Get(key, 's') ?? defaultValue;
-
         public static void SetFloat(string key, float value) =>
             Values[key] = "f" + value.ToString("R", CultureInfo.InvariantCulture);
-
-        public static void SetInt(string key, int value) =>
-            Values[key] = "i" + value.ToString(CultureInfo.InvariantCulture);
-
-        public static void SetString(string key, string value) => Values[key] = "s" + value;
-
-        public static bool HasKey(string key) => Values.ContainsKey(key);
-
-        public static void DeleteAll()
-        {
-            values = new Dictionary<string, string>();
-            Save();
-        }
 
         public static void Save() => File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
 

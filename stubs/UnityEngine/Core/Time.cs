@@ -4,15 +4,11 @@ namespace UnityEngine
     public static class Time
     {
         // Kept as doubles so that fixed steps add up without drift.
-        internal static double elapsed, unscaledElapsed;
+        internal static double elapsed;
 
         public static float deltaTime { get; private set; }
 
-        public static float unscaledDeltaTime { get; private set; }
-
         public static float time => (float)elapsed;
-
-        public static float unscaledTime => (float)unscaledElapsed;
 
         public static float timeScale { get; set; } = 1f;
 
@@ -20,17 +16,15 @@ namespace UnityEngine
 
         internal static void Step(float frameTime)
         {
-            unscaledDeltaTime = frameTime;
             deltaTime = frameTime * timeScale;
             elapsed += deltaTime;
-            unscaledElapsed += frameTime;
             frameCount++;
         }
 
         internal static void Reset()
         {
-            elapsed = unscaledElapsed = 0;
-            deltaTime = unscaledDeltaTime = 0;
+            elapsed = 0;
+            deltaTime = 0;
             timeScale = 1f;
             frameCount = 0;
         }

@@ -46,10 +46,6 @@ namespace UnityEngine
             set => SetParent(value);
         }
 
-        public int childCount => children.Count;
-
-        public Transform GetChild(int index) => children[index];
-
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
         public void SetParent(Transform parent) => SetParent(parent, true);
@@ -120,8 +116,6 @@ namespace UnityEngine
         public Vector2 anchorMin { get; set; } = Half;
 
         public Vector2 anchorMax { get; set; } = Half;
-
-        public Vector2 pivot { get; set; } = Half;
 
         public Vector2 offsetMin { get; set; }
 

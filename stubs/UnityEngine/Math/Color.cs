@@ -17,7 +17,6 @@ namespace UnityEngine
         }
 
         public static Color white => new(1, 1, 1);
-        public static Color black => new(0, 0, 0);
         public static Color clear => new(0, 0, 0, 0);
         public override string ToString() => FormattableString.Invariant($"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})");
     }

@@ -7,27 +7,19 @@ namespace UnityEngine
     {
         public const float PI = MathF.PI;
         public const float Rad2Deg = 180f / PI;
-        public const float Deg2Rad = PI / 180f;
 
         public static int Max(int a, int b) => Math.Max(a, b);
         public static float Max(float a, float b) => Math.Max(a, b);
-        public static int Min(int a, int b) => Math.Min(a, b);
-        public static float Min(float a, float b) => Math.Min(a, b);
         public static int Abs(int v) => Math.Abs(v);
         public static float Abs(float v) => Math.Abs(v);
         public static float Log10(float v) => MathF.Log10(v);
-        public static float Sqrt(float v) => MathF.Sqrt(v);
-        public static float Sin(float v) => MathF.Sin(v);
-        public static float Cos(float v) => MathF.Cos(v);
         public static float Atan2(float y, float x) => MathF.Atan2(y, x);
         public static float Round(float v) => MathF.Round(v);
         public static int RoundToInt(float v) => (int)MathF.Round(v);
-        public static int FloorToInt(float v) => (int)MathF.Floor(v);
         public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
         public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
         public static float Clamp01(float v) => Clamp(v, 0f, 1f);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-        public static bool Approximately(float a, float b) => Math.Abs(a - b) <= 1e-6f * Math.Max(1f, Math.Max(Math.Abs(a), Math.Abs(b)));
     }
 
     public static class Random

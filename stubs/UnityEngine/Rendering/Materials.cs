@@ -63,8 +63,6 @@ namespace UnityEngine
         public float GetFloat(int id) => block.GetFloat(id);
         public Color GetColor(string name) => block.Get<Color>(name);
         public Color GetColor(int id) => block.Get<Color>(Shader.Name(id));
-        public bool HasProperty(string name) => block.values.ContainsKey(name);
-        public bool HasProperty(int id) => HasProperty(Shader.Name(id));
         public override string ToString() => base.ToString() + " " + block;
     }
 }

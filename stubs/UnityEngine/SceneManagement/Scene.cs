@@ -16,9 +16,6 @@ namespace UnityEngine.SceneManagement
 
         public int buildIndex { get; }
 
-        public bool isLoaded =>
-            handle != 0 && (handle == SceneManager.active.handle || handle == SceneManager.persistent.handle);
-
         public bool IsValid() => handle != 0;
     }
 }

@@ -15,7 +15,6 @@ namespace UnityEngine.SceneManagement
 
         static SceneManager() => Reset();
 
-        public static int sceneCountInBuildSettings => builds.Count;
 
         public static Scene GetActiveScene() => active;
 
