@@ -10,8 +10,7 @@ namespace UnityEngine.InputSystem
     {
         public struct CallbackContext
         {
-            public InputAction action;
-            public bool started, performed, canceled;
+            public bool performed;
         }
 
         public readonly string name;
@@ -24,7 +23,7 @@ namespace UnityEngine.InputSystem
             key = binding?.Substring(binding.LastIndexOf('/') + 1);
         }
 
-        public event Action<CallbackContext> started, performed, canceled;
+        public event Action<CallbackContext> performed;
 
         public bool enabled { get; private set; }
         public bool triggered { get; private set; }
@@ -46,16 +45,10 @@ namespace UnityEngine.InputSystem
 
         internal void Tick()
         {
-            var was = triggered;
             triggered = key != null && Keyboard.current[key].wasPressedThisFrame;
             if (triggered)
             {
-                started?.Invoke(new CallbackContext { action = this, started = true });
-                performed?.Invoke(new CallbackContext { action = this, performed = true });
-            }
-            else if (was)
-            {
-                canceled?.Invoke(new CallbackContext { action = this, canceled = true });
+                performed?.Invoke(new CallbackContext { performed = true });
             }
         }
     }

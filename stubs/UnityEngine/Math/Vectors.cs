@@ -19,7 +19,6 @@ namespace UnityEngine
         public static Vector2 up => new(0, 1);
         public static Vector2 right => new(1, 0);
         public float magnitude => MathF.Sqrt(x * x + y * y);
-        public Vector2 normalized => magnitude > 1e-5f ? this / magnitude : zero;
 
         public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
         public static Vector2 Lerp(Vector2 a, Vector2 b, float t) => a + (b - a) * Mathf.Clamp01(t);
@@ -55,7 +54,6 @@ namespace UnityEngine
         public static Vector3 up => new(0, 1, 0);
         public static Vector3 right => new(1, 0, 0);
         public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
-        public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
 
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
