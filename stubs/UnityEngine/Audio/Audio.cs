@@ -4,16 +4,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class AudioClip : Object
-    {
-        public float length;
-    }
+    public class AudioClip : Object { }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public float volume = 1;
-        public bool loop;
 
         public bool isPlaying { get; private set; }
 

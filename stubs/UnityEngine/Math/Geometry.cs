@@ -11,14 +11,7 @@ namespace UnityEngine
 
         public static Quaternion identity => default;
 
-        public Vector3 eulerAngles
-        {
-            get => euler;
-            set => this = Euler(value);
-        }
-
         public static Quaternion Euler(float x, float y, float z) => new() { euler = new(Wrap(x), Wrap(y), Wrap(z)) };
-        public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
         private static float Wrap(float a) => (a % 360 + 360) % 360;
         public override string ToString() => euler.ToString();
     }

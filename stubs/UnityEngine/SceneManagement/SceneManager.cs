@@ -15,7 +15,6 @@ namespace UnityEngine.SceneManagement
 
         static SceneManager() => Reset();
 
-
         public static Scene GetActiveScene() => active;
 
         public static void LoadScene(string sceneName) =>
