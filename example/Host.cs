@@ -42,7 +42,8 @@ namespace Example
 
         public static bool Execute(string line) => Execute(line, Console.Out);
 
-        // Runs one command; false for quit. Every command but wait, show and inspect is followed by one frame.
+        // Runs one command; false for quit. Every command but wait, show and inspect is followed by one frame,
+        // and by one more when a scene loads in it.
         public static bool Execute(string line, TextWriter o)
         {
             var a = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -55,7 +56,8 @@ namespace Example
                     case "quit":
                         return false;
                     case "wait" when a.Length == 2:
-                        Engine.Advance(float.Parse(a[1], Inv));
+                        if (Engine.Advance(float.Parse(a[1], Inv)))
+                            Engine.Frame();
                         return true;
                     case "show":
                         Show(o);
@@ -93,7 +95,9 @@ namespace Example
                                     + "key K, mouse X Y, camera X Y, show, inspect T, quit)");
                         return true;
                 }
-                Engine.Frame();
+                // A scene that the frame loaded starts before the next command, as at the start.
+                if (Engine.Frame())
+                    Engine.Frame();
             }
             catch (Exception e)
             {

@@ -59,23 +59,30 @@ namespace Example
             cellPrefab = null;
             Engine.AddScene("Bootstrap", BuildBootstrap);
             Engine.AddScene("Map", BuildMap);
-            Engine.AddScene("Battle", () => { });
+            Engine.AddScene("Battle", () => SceneSystems(true));
         }
 
         private static void BuildBootstrap()
         {
+            SceneSystems(false);
+            Go("BootstrapLoader").Add<BootstrapLoader>("startScene", "Map");
+        }
+
+        // Each scene's own fade and TransitionManager, which fades it in on start; Map and Battle load each other.
+        private static void SceneSystems(bool loader)
+        {
             var sys = Go("SceneSystems");
             var fade = Ui("Fade", sys.transform).AddComponent<CanvasGroup>();
             sys.Add<TransitionManager>("fadeGroup", fade, "fadeDuration", 0.5f);
-            sys.AddComponent<DontDestroyOnLoad>();
-            sys.Add<SceneLoader>("mapSceneName", "Map", "battleSceneName", "Battle");
-            Go("BootstrapLoader").Add<BootstrapLoader>("startScene", "Map");
+            if (loader)
+                sys.Add<SceneLoader>("mapSceneName", "Map", "battleSceneName", "Battle");
         }
 
         private static void BuildMap()
         {
             Load();
             Prefabs();
+            SceneSystems(true);
             var cam = Go("Main Camera").AddComponent<Camera>();
             cam.transform.position = new Vector3(0, 0, -10);
             Go("EventBus").AddComponent<EventBus>();
@@ -338,7 +345,8 @@ namespace Example
 
         private static Tooltip Tip(Transform parent, int player)
         {
-            var go = Ui("Tooltip P" + player, parent, true, player == 0 ? -580 : 580, 480);
+            // At the Suspicion panel's origin, where the slots' positions are measured from.
+            var go = Ui("Tooltip P" + player, parent, true, 0, 480);
             var root = Ui("Root", go.transform, false);
             return go.Add<Tooltip>("text", Text(root.transform, "Text", ""), "root", root, "leanTweenIdKeeper", go.AddComponent<LeanTweenIdKeeper>(),
                 "startTime", 2f, "startDesc", "Shady deals raise suspicion: hover a slot to see its reward", "offset", new Vector2(0, -60));

@@ -41,11 +41,11 @@ namespace Tests
             Run("key p");
             Assert.Equal(1f, Time.timeScale);
             Place(2, 2, 0, 3);
-            Run("call MenuManager Pause", "call MenuManager Restart", "wait 0.1");
+            Assert.DoesNotContain("Exception", Run("call MenuManager Pause", "call MenuManager Restart", "show"));
             Assert.Equal(1f, Time.timeScale);
             Assert.Equal(-1, Cell(2, 2).PlayerId);
             Place(2, 2, 0, 3);
-            Run("key r", "wait 0.1");
+            Assert.DoesNotContain("Exception", Run("key r", "show"));
             Assert.Equal(-1, Cell(2, 2).PlayerId);
             Run("call MenuManager QuitGame");
             Assert.True(Engine.QuitRequested);
@@ -59,8 +59,20 @@ namespace Tests
             Assert.InRange(Get<CanvasGroup>().alpha, 0.3f, 0.9f);
             Run("wait 0.5");
             Assert.Equal("Battle", SceneManager.GetActiveScene().name);
-            Run("call SceneLoader LoadMap", "wait 1");
+            FadesIn("Battle");
+            Run("call SceneLoader LoadMap", "wait 0.6");
             Assert.Equal("Map", SceneManager.GetActiveScene().name);
+            FadesIn("Map");
+        }
+
+        // The loaded scene's own fade still covers it, then clears over its 0.5 s.
+        private void FadesIn(string scene)
+        {
+            var fade = Get<CanvasGroup>();
+            Assert.Equal(scene, fade.gameObject.scene.name);
+            Assert.True(fade.alpha > 0 && fade.blocksRaycasts);
+            Run("wait 0.5");
+            Assert.Equal((0f, false), (fade.alpha, fade.blocksRaycasts));
         }
     }
 }

@@ -34,6 +34,16 @@ namespace Tests
             Assert.Equal(Vector3.one, text.transform.localScale);
         }
 
+        [Fact]
+        public void TwoChangesInOneFrameSettleOnTheSecondValue()
+        {
+            Run("wait 0.5");
+            Change(0, StatType.GOLD, -3);
+            Change(0, StatType.SUSPICION, 5); // its reward pays the 3 gold back
+            Run("wait 1");
+            Assert.Equal("10", ((TMP_Text)Field(Get<StatView>(1), "textMeshProUGUI")).text);
+        }
+
         [Theory]
         [InlineData(StatType.FOOD, "Food", 0)]
         [InlineData(StatType.GOLD, "Gold", 0)]
@@ -54,9 +64,11 @@ namespace Tests
             Run("enter SusElem#3");
             Assert.True(root.activeSelf);
             Assert.Equal("20: all resources", ((TMP_Text)Field(tip, "text")).text);
-            Assert.Equal(new Vector2(-580, -60), root.GetComponent<RectTransform>().anchoredPosition);
+            Assert.Equal(new Vector3(-580, 420, 0), root.transform.position);
             Run("exit SusElem#3");
             Assert.False(root.activeSelf);
+            Run("enter SusElem#9");
+            Assert.Equal(new Vector3(540, 420, 0), ((GameObject)Field(Get<Tooltip>(1), "root")).transform.position);
             Run("call SuspicionManager Test", "call SuspicionManager Test", "call SuspicionManager Test");
             Assert.Equal((10, 5), (Player(0).Suspicion, Player(1).Suspicion));
             Assert.Equal((13, 2), (Player(1).Gold, Player(0).SpawnRate));

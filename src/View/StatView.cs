@@ -21,12 +21,13 @@ namespace View
 		/// <summary>
 		/// Equal values return early, so no arrow or pop plays. A new value cancels the running
 		/// count but starts from the last rounded value shown, so counting continues from where it
-		/// stopped.
+		/// stopped. An equal value cancels the running count too, so the view settles on it.
 		/// </summary>
 		public void SetValue(int targetValue)
 		{
 			if (currentValue == targetValue)
 			{
+				leanTweenIdKeeper.Cancel();
 				return;
 			}
 

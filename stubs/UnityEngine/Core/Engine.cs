@@ -26,15 +26,19 @@ namespace UnityEngine
 
         public static GameObject CreatePrefab(string name) => new(name) { sceneSlot = default };
 
-        public static void Advance(float seconds)
+        // True when the last frame loaded a scene, as Frame.
+        public static bool Advance(float seconds)
         {
+            var loaded = false;
             for (var n = Math.Ceiling(seconds / FrameTime - 1e-4); n > 0; n--)
             {
-                Frame();
+                loaded = Frame();
             }
+            return loaded;
         }
 
-        public static void Frame()
+        // True when the frame loaded a scene: its Start calls come with the next frame.
+        public static bool Frame()
         {
             objects.RemoveAll(o => o.life == Object.Dead);
             Time.Step(FrameTime);
@@ -57,7 +61,7 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.done);
             Guard("LeanTween.Update", LeanTween.Update);
             SendToStarted("LateUpdate");
-            SceneManager.EndOfFrame();
+            return SceneManager.EndOfFrame();
         }
 
         public static void Reset()

@@ -40,9 +40,10 @@ namespace UnityEngine.SceneManagement
         }
 
         // Step (8) of Engine.Frame. An async load reaches 0.9 at the end of the frame after its request,
-        // and loads at the end of a later frame once allowSceneActivation is true.
-        internal static void EndOfFrame()
+        // and loads at the end of a later frame once allowSceneActivation is true. True when a scene loaded.
+        internal static bool EndOfFrame()
         {
+            var loaded = false;
             foreach (var op in pending.ToArray())
             {
                 if (op.isAsync)
@@ -65,7 +66,9 @@ namespace UnityEngine.SceneManagement
                 Load(op.sceneIndex);
                 op.progress = 1f;
                 op.isDone = true;
+                loaded = true;
             }
+            return loaded;
         }
 
         private static void Load(int index)
