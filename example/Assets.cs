@@ -53,7 +53,7 @@ namespace Example
                     V("Mushroom ring", (StatType.MUSHROOM, 1), (StatType.TREE, -4))),
                 Act(card[3], "Restless troops", "The soldiers want to march.",
                     V("March", (StatType.MOVE, 1)),
-                    V("Send the weak home", (StatType.KILL, -1), (StatType.TREE, -4)),
+                    V("Send the weak home", (StatType.KILL, 1), (StatType.TREE, -4)),
                     V("Hold a feast", (StatType.FOOD, -3), (StatType.EVENT_COUNT, 1), (StatType.SUSPICION, 5)))
             });
             BattleCues = new List<AudioCue>

@@ -105,7 +105,7 @@ namespace Example
             var turns = new[] { Text(canvas, "Turn P0", "Player 1's turn", -600, 380), Text(canvas, "Turn P1", "Player 2's turn", 600, 380) };
             var turnText = Text(canvas, "TurnTooltip", "", 0, 420);
             var turnTooltip = turnText.gameObject.Add<TurnTooltip>("text", turnText, "barrierText", "Pick an empty cell for the barrier",
-                "killText", "Pick one of your cells: {0} troops leave", "moveText", "Pick any stack, then a cell next to it");
+                "killText", "Pick one of your cells: {0} troops", "moveText", "Pick any stack, then a cell next to it");
             var suspicion = Ui("Suspicion", canvas, true, 0, 480).AddComponent<SuspicionManager>();
             var tooltips = new[] { Tip(canvas, 0), Tip(canvas, 1) };
             var rows = new List<SusRow>();

@@ -46,7 +46,7 @@ namespace Tests
         {
             ToActionTurn();
             Choose(ActionCardType.Troops, 1); // Send the weak home: kill 1
-            Assert.Contains("cells: 1 troops leave", Run("show"));
+            Assert.Contains("cells: -1 troops", Run("show"));
             Run("click 4 4", "click 2 2");
             Assert.Equal((1, 1), (Cell(4, 4).PlayerId, Cell(4, 4).TroopsCount));
             Assert.Equal(GameStage.Action, Stage);

@@ -1,5 +1,6 @@
 using System.IO;
 using Map.Locations.Data;
+using Map.Locations.Grid;
 using Map.Locations.Grid.Locations.Grid;
 using UnityEngine;
 using Xunit;
@@ -24,6 +25,7 @@ namespace Tests
             Assert.Equal(1, Cell(4, 5).PlayerId);
             Assert.Equal(2, Cell(4, 5).TroopsCount);
             Assert.Equal(BarrierType.Wood, Cell(1, 3).Barrier);
+            Assert.Single(Object.FindObjectsByType<GridCell>(FindObjectsSortMode.None), c => c.gridPos == new Vector2Int(3, 1));
         }
 
         [Fact]

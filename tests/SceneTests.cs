@@ -47,6 +47,8 @@ namespace Tests
             Place(2, 2, 0, 3);
             Assert.DoesNotContain("Exception", Run("key r", "show"));
             Assert.Equal(-1, Cell(2, 2).PlayerId);
+            Run("key p", "key r");
+            Assert.Equal(1f, Time.timeScale);
             Run("call MenuManager QuitGame");
             Assert.True(Engine.QuitRequested);
         }

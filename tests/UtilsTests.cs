@@ -37,6 +37,20 @@ namespace Tests
         }
 
         [Fact]
+        public void SnapToParentWithSaveSizeKeepsAStretchedChildsRealSize()
+        {
+            var panel = new GameObject("Panel").AddComponent<RectTransform>();
+            panel.sizeDelta = new Vector2(200, 100);
+            var child = new GameObject("Icon").AddComponent<RectTransform>();
+            child.SetParent(panel, false);
+            child.anchorMin = Vector2.zero;
+            child.anchorMax = Vector2.one;
+            child.sizeDelta = new Vector2(-20, -20);
+            UIUtils.SnapToParent(child, new GameObject("Slot").AddComponent<RectTransform>(), true);
+            Assert.Equal(new Vector2(180, 80), child.sizeDelta);
+        }
+
+        [Fact]
         public void TemplateReplacesKnownTokensAndDropsUnknownOnes()
         {
             Assert.Equal("Player<sprite name=food> has !", Get<TextTemplateManager>().GetModifiedString("{player}{food} has {gold}!"));

@@ -86,8 +86,8 @@ namespace Tests
             Assert.Equal(new[]
             {
                 "LoseMoney 1", "LoseFood 1", "Feed the recruits", "Barrier 1", "Troops 1", "SUSPICION: 10", "SPAWN_RATE: 1",
-                "BARRIER: 1", "MUSHROOM: 1", "MOVE: 1", "EVENT_COUNT: 1", "decrease ------", "GOLD: -9", "FOOD: -11",
-                "TREE: -14", "KILL: -1"
+                "BARRIER: 1", "MUSHROOM: 1", "MOVE: 1", "KILL: 1", "EVENT_COUNT: 1", "decrease ------", "GOLD: -9",
+                "FOOD: -11", "TREE: -14"
             }, Log.Skip(from).Take(16));
         }
     }

@@ -56,8 +56,8 @@ namespace GameLoop
         }
 
         /// <summary>
-        /// Skips straight to the next stage when no cell on the grid has an owner; otherwise it
-        /// enables moving and highlights the given player's troops.
+        /// Skips straight to the next stage when the given player has no troops on the grid;
+        /// otherwise it enables moving and highlights them.
         /// </summary>
         public void ShowMove(CharacterStats stats)
         {
@@ -66,9 +66,7 @@ namespace GameLoop
             var isMine = false;
             foreach (var cell in cells)
             {
-                // The check is for any owned cell, not only the current player's, so one enemy
-                // unit is enough to enable the move stage.
-                if (cell.Data.PlayerId != -1)
+                if (cell.Data.PlayerId == stats.PlayerId)
                 {
                     isMine = true;
                     break;
@@ -127,9 +125,8 @@ namespace GameLoop
             var cell = gridManager.GetCell(pos);
             if (cell.Data.PlayerId == characterManager.GetCurrentStats().PlayerId)
             {
-                // The value is negated before it is subtracted, so with killCount 3 and 5 troops
-                // the cell ends up holding 5 - (-3) = 8.
-                TroopSubstraction(cell, -killCount);
+                // With killCount 3 and 5 troops the cell ends up holding 5 - 3 = 2.
+                TroopSubstraction(cell, killCount);
                 cell.View.Refresh();
 
                 // Clear resets killCount to 0, so it has to run after the subtraction has used it.

@@ -86,15 +86,15 @@ namespace Scenes
                 yield break;
             }
             
-            fadeGroup.gameObject.SetActive(true);
-            // Here fadeOut = true means fading toward transparent, revealing the scene, with
-            // target alpha 0.
-            var targetAlpha = fadeOut ? 0f : 1f;
-
             if (!fadeGroup)
             {
                 yield break;
             }
+
+            fadeGroup.gameObject.SetActive(true);
+            // Here fadeOut = true means fading toward transparent, revealing the scene, with
+            // target alpha 0.
+            var targetAlpha = fadeOut ? 0f : 1f;
             var startAlpha = fadeGroup.alpha;
             var timer = 0f;
 

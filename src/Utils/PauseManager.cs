@@ -38,7 +38,8 @@ namespace Utils
 
             if (restartAction.triggered)
             {
-                // A full reload resets all in-scene state.
+                // A full reload resets all in-scene state; time scale is global, so it is reset here.
+                Time.timeScale = 1f;
                 SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
             }
         }

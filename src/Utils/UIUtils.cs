@@ -13,7 +13,7 @@ namespace Utils
             var childRect = component.GetComponent<RectTransform>();
             var parentRect = parent.GetComponent<RectTransform>();
 
-            var savedSize = childRect.sizeDelta;
+            var savedSize = childRect.rect.size;
             var savedScale = childRect.localScale;
 
             // The false argument keeps local values, not the world position, so the anchors below
@@ -22,8 +22,8 @@ namespace Utils
 
             if (saveSize)
             {
-                // Centred anchors make sizeDelta the real pixel size, so the saved size comes back
-                // unchanged.
+                // Centred anchors make sizeDelta the real pixel size, so the saved rect size comes
+                // back unchanged.
                 childRect.anchorMin = childRect.anchorMax = new Vector2(0.5f, 0.5f);
                 childRect.sizeDelta = savedSize;
             }

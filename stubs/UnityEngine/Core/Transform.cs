@@ -108,5 +108,16 @@ namespace UnityEngine
         public Vector2 offsetMin { get; set; }
 
         public Vector2 offsetMax { get; set; }
+
+        // sizeDelta plus the parent's size over the span between the anchors.
+        public Rect rect
+        {
+            get
+            {
+                var span = anchorMax - anchorMin;
+                var p = parent is RectTransform r ? r.rect.size : default;
+                return new Rect { size = sizeDelta + new Vector2(p.x * span.x, p.y * span.y) };
+            }
+        }
     }
 }

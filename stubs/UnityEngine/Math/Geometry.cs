@@ -1,4 +1,4 @@
-// Stand-in for Unity's Quaternion, RectInt and Bounds (UnityEngine); plain C#, no engine.
+// Stand-in for Unity's Quaternion, Rect, RectInt and Bounds (UnityEngine); plain C#, no engine.
 using System;
 
 namespace UnityEngine
@@ -14,6 +14,12 @@ namespace UnityEngine
         public static Quaternion Euler(float x, float y, float z) => new() { euler = new(Wrap(x), Wrap(y), Wrap(z)) };
         private static float Wrap(float a) => (a % 360 + 360) % 360;
         public override string ToString() => euler.ToString();
+    }
+
+    // Only the size, which is what the game reads.
+    public struct Rect
+    {
+        public Vector2 size;
     }
 
     [Serializable]
