@@ -62,10 +62,9 @@ namespace Enemy
         /// </summary>
         public EnemyAI()
         {
-            List<ActionCardType> l = new List<ActionCardType>();
-            l.Add(ActionCardType.LoseMoney);
-            l.Add(ActionCardType.LoseFood);
-            actionCardTypes = l;
+            actionCardTypes = new List<ActionCardType>();
+            actionCardTypes.Add(ActionCardType.LoseMoney);
+            actionCardTypes.Add(ActionCardType.LoseFood);
         }
 
         public void ChooseAction()

@@ -173,7 +173,7 @@ namespace GameLoop
 
             // The world point keeps the camera's z; setting it to 0 puts the arrow end on the
             // board plane.
-            var mousePos = (mainCamera.ScreenToWorldPoint(Mouse.current.position.ReadValue()));
+            var mousePos = mainCamera.ScreenToWorldPoint(Mouse.current.position.ReadValue());
             mousePos.z = 0;
 
             var stats = characterManager.GetCurrentStats();

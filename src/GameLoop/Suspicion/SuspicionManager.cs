@@ -164,21 +164,21 @@ namespace GameLoop.Suspicion
             Tooltips[playerId].Hide();
         }
 
-        private int v;
+        private int testPlayerId;
 
         /// <summary>
         /// Adds 5 suspicion to players 0 and 1 in turn, so the thresholds can be tried out.
         /// </summary>
         public void Test()
         {
-            var stats = Singleton<CharacterManager>.Instance.GetStatsByPlayerId(v);
-            if (v == 0)
+            var stats = Singleton<CharacterManager>.Instance.GetStatsByPlayerId(testPlayerId);
+            if (testPlayerId == 0)
             {
-                v = 1;
+                testPlayerId = 1;
             }
             else
             {
-                v = 0;
+                testPlayerId = 0;
             }
             
             stats.Suspicion += 5;
